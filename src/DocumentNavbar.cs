@@ -65,8 +65,8 @@ namespace ObmeNex.Views.Core {
 
         /// <summary>
         /// Designer layout. The AddRange order fixes the left-to-right order of the items. The page
-        /// box KeyDown is wired to ToolStrip1_KeyDown. Layout stays suspended until every item is
-        /// configured, so the strip is laid out once.
+        /// box KeyDown is wired to PageToolStripTextBox_KeyDown. Layout stays suspended until every
+        /// item is configured, so the strip is laid out once.
         /// </summary>
         private void InitializeComponent() {
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(DocumentNavbar));
@@ -156,7 +156,7 @@ namespace ObmeNex.Views.Core {
             // 
             this.PageToolStripTextBox.Name = "PageToolStripTextBox";
             this.PageToolStripTextBox.Size = new System.Drawing.Size(100, 39);
-            this.PageToolStripTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ToolStrip1_KeyDown);
+            this.PageToolStripTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PageToolStripTextBox_KeyDown);
             // 
             // NextToolStripButton
             // 
@@ -556,7 +556,7 @@ namespace ObmeNex.Views.Core {
         /// "7" is ignored. Accepted pages run from 1 to TotalPages, so nothing is accepted while
         /// TotalPages is 0. Rejected input changes neither CurrentPage nor the box text.
         /// </summary>
-        private void ToolStrip1_KeyDown(object sender, KeyEventArgs e) {
+        private void PageToolStripTextBox_KeyDown(object sender, KeyEventArgs e) {
             if (e.KeyCode == Keys.Enter) {
                 // TryParse overwrites this with 0 on failure, and the range check below then
                 // rejects it.

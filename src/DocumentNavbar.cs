@@ -528,23 +528,23 @@ namespace ObmeNex.Views.Core {
         public event PageChangedEventHandler PageChanged {
             add {
                 PageChangedEventHandler handler2;
-                PageChangedEventHandler PageChangedEvent = this.PageChangedEvent;
+                PageChangedEventHandler pageChangedEvent = this.PageChangedEvent;
                 do {
-                    handler2 = PageChangedEvent;
+                    handler2 = pageChangedEvent;
                     PageChangedEventHandler handler3 = (PageChangedEventHandler)Delegate.Combine(handler2, value);
-                    PageChangedEvent = Interlocked.CompareExchange<PageChangedEventHandler>(ref this.PageChangedEvent, handler3, handler2);
+                    pageChangedEvent = Interlocked.CompareExchange<PageChangedEventHandler>(ref this.PageChangedEvent, handler3, handler2);
                 }
-                while (PageChangedEvent != handler2);
+                while (pageChangedEvent != handler2);
             }
             remove {
                 PageChangedEventHandler handler2;
-                PageChangedEventHandler PageChangedEvent = this.PageChangedEvent;
+                PageChangedEventHandler pageChangedEvent = this.PageChangedEvent;
                 do {
-                    handler2 = PageChangedEvent;
+                    handler2 = pageChangedEvent;
                     PageChangedEventHandler handler3 = (PageChangedEventHandler)Delegate.Remove(handler2, value);
-                    PageChangedEvent = Interlocked.CompareExchange<PageChangedEventHandler>(ref this.PageChangedEvent, handler3, handler2);
+                    pageChangedEvent = Interlocked.CompareExchange<PageChangedEventHandler>(ref this.PageChangedEvent, handler3, handler2);
                 }
-                while (PageChangedEvent != handler2);
+                while (pageChangedEvent != handler2);
             }
         }
 

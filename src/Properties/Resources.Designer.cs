@@ -1,4 +1,3 @@
-using ObmeNex.Views.Core.Properties;
 namespace ObmeNex.Views.Core.Properties {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
